@@ -32,6 +32,7 @@ public class BackScript : MonoBehaviour
     GameObject blurayMenuButton;
     GameObject blurayMenuButtonDivider;
     GameObject experiencePanel;
+    GameObject experienceIPadLayout;
     GameObject theWalkButton;
     GameObject moreGoosebumpsButton;
     GameObject ownBackgroundBar;
@@ -47,6 +48,7 @@ public class BackScript : MonoBehaviour
 		// active here. ClickScript hides them only at the end of the first frame.
 		menuPanel = GameObject.Find("MenuPanel");
         experiencePanel = GameObject.Find("ExperiencePopupGroup");
+        experienceIPadLayout = GameObject.Find("ExperiencePopupGroupiPad");
 		
 		trailer = GameObject.Find ("TrailerPlane");
 		trailerButton = GameObject.Find("TrailerButton");
@@ -90,18 +92,19 @@ public class BackScript : MonoBehaviour
 	{
 		if (Input.GetKeyDown (KeyCode.Escape)) 
 		{
-            // The order matters: the menu panel closes first, then the experience popup. The key
-            // quits the app only when neither is open.
+            // The order matters: the menu panel closes first, then the phone or tablet experience
+            // popup. The key quits the app only when none is open.
             if (menuPanel.activeSelf)
             {
                 menuPanel.SetActive(false);
                 menuButton.SetActive(true);
             }
-            else if (experiencePanel.activeSelf)
+            else if (experiencePanel.activeSelf || experienceIPadLayout.activeSelf)
             {
                 // Restores what the MoreGoosebumpsButton click in ClickScript hid, so the main
                 // screen looks as it did before the popup opened.
                 experiencePanel.SetActive(false);
+                experienceIPadLayout.SetActive(false);
                 theWalkButton.SetActive(true);
                 moreGoosebumpsButton.SetActive(true);
                 ownBackgroundBar.SetActive(true);

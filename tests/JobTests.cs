@@ -87,7 +87,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void BackKeyClosesTheMenuPanelThenThePopupThenQuits()
+	public void BackKeyClosesTheMenuPanelThenEitherPopupThenQuits()
 	{
 		List<string> log = Play(Phone, "MenuButton.onClick", "MoreGoosebumpsButton.onClick", "Escape");
 		Assert.Equal(new[] { "hide MenuPanel", "show MenuButton" }, log.Skip(log.Count - 2));
@@ -98,6 +98,10 @@ public class JobTests
 		log.Clear();
 		Host.Act("Escape");
 		Assert.Equal(new[] { "quit" }, log);
+		log = Play(Tablet, "MoreGoosebumpsButton.onClick");
+		log.Clear();
+		Host.Act("Escape");
+		Assert.Equal(new[] { "hide ExperiencePopupGroupiPad" }.Concat(MainScreen.Select(o => "show " + o)), log);
 	}
 
 	[Theory]
