@@ -29,6 +29,8 @@ public class StartScript : MonoBehaviour
             if (mTimeElapsed > 3.0f)
             {
                 StartCoroutine(startVideo());
+                // Stops the count, so the fade and the load start only once.
+                mIsPointedAt = false;
             }
             else if (mTimeElapsed > 2.0f)
             {
