@@ -26,11 +26,11 @@ public class GameBackScript : MonoBehaviour {
 		leftAudio = GameObject.Find("270DegreeAudio");
 
 		GameObject cardboardMain = GameObject.Find("CardboardMain");
-        cardboardMain.GetComponent<Cardboard>().OnBackButton += new System.Action(onBack);
+        cardboardMain.GetComponent<Cardboard>().OnBackButton += onBack;
 		
 		if (videoSurface.GetComponent<MediaPlayerCtrl>() != null)
 		{
-			videoSurface.GetComponent<MediaPlayerCtrl>().OnEnd = new MediaPlayerCtrl.VideoEnd(onVideoEnd);
+			videoSurface.GetComponent<MediaPlayerCtrl>().OnEnd = onVideoEnd;
 		}
 
 		if(gameObject.GetComponent<DeviceCheckScript>() != null)
@@ -83,7 +83,7 @@ public class GameBackScript : MonoBehaviour {
 		// Detaches the handler added in Start and turns the Cardboard back button off before the
 		// menu loads.
 		GameObject cardboardMain = GameObject.Find("CardboardMain");
-		cardboardMain.GetComponent<Cardboard>().OnBackButton -= new System.Action(onBack);
+		cardboardMain.GetComponent<Cardboard>().OnBackButton -= onBack;
 		cardboardMain.GetComponent<Cardboard>().BackButtonMode = Cardboard.BackButtonModes.Off;
 		// Set before loading so the menu opens in portrait.
 		Screen.orientation = ScreenOrientation.Portrait;

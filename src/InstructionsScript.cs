@@ -26,7 +26,7 @@ public class InstructionsScript : MonoBehaviour
 		{
 		    mIsTablet = mainCamera.GetComponent<DeviceCheckScript>().isTablet();
 		    // The Main Camera must carry both DeviceCheckScript and Cardboard.
-		    mainCamera.GetComponent<Cardboard>().OnBackButton += new System.Action(onBack);
+		    mainCamera.GetComponent<Cardboard>().OnBackButton += onBack;
 		}
 		// Phones rotate to landscape and tablets keep their current orientation.
 		if(mIsTablet == false)

@@ -17,7 +17,7 @@ public class StartScript : MonoBehaviour
 	{
         mTimeElapsed = 0;
 		cardboardMain = GameObject.Find ("CardboardMain");	
-		cardboardMain.GetComponent<Cardboard>().OnBackButton += new System.Action(onBack);
+		cardboardMain.GetComponent<Cardboard>().OnBackButton += onBack;
 	}
 
     // Update is called once per frame

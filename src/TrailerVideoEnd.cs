@@ -13,7 +13,7 @@ public class TrailerVideoEnd : MonoBehaviour {
 		Screen.orientation = ScreenOrientation.LandscapeLeft;
 		if (gameObject.GetComponent<MediaPlayerCtrl>() != null)
 		{
-			gameObject.GetComponent<MediaPlayerCtrl>().OnEnd = new MediaPlayerCtrl.VideoEnd(onVideoEnd);
+			gameObject.GetComponent<MediaPlayerCtrl>().OnEnd = onVideoEnd;
 		}
 
 		trailerPlane = GameObject.Find("TrailerPlane");
@@ -21,7 +21,7 @@ public class TrailerVideoEnd : MonoBehaviour {
         mainCamera = GameObject.Find("Main Camera");
         // The Cardboard back button shares the video-end handler, so both leave the trailer the
         // same way.
-        mainCamera.GetComponent<Cardboard>().OnBackButton += new System.Action(onVideoEnd);
+        mainCamera.GetComponent<Cardboard>().OnBackButton += onVideoEnd;
 	}
 	
 	// Update is called once per frame
