@@ -55,7 +55,7 @@ public class ClickScript : MonoBehaviour {
 
         // Hidden only after the first frame, so every script's Start can still find the panels
         // with GameObject.Find, which skips inactive objects.
-        if ((menuPanel != null))
+        if (menuPanel != null)
         {
             StartCoroutine(hideMenu());
         }
@@ -80,7 +80,7 @@ public class ClickScript : MonoBehaviour {
         shareButton = GameObject.Find("ShareMenuButton");
         if (shareButton != null)
         {
-            shareButtonTransform = (shareButton.GetComponent<RectTransform>()).transform;
+            shareButtonTransform = shareButton.GetComponent<RectTransform>().transform;
         }
 		mainCamera = GameObject.Find("Main Camera");
 		// Without a Main Camera, mIsTablet stays false and the phone layout is used.
@@ -152,7 +152,7 @@ public class ClickScript : MonoBehaviour {
         else if (gameObject.name == "ShareMenuButton")
         {
         }
-		else if ((gameObject.name == "MoreGoosebumpsButton"))
+		else if (gameObject.name == "MoreGoosebumpsButton")
 		{
 			// Phones get the full-screen popup. Tablets get the iPad popup and keep the VR panel
 			// visible.
@@ -162,7 +162,7 @@ public class ClickScript : MonoBehaviour {
 				experienceIPadLayout.SetActive(true);
 				// The tablet close button is kept only on devices whose model name contains
 				// "ipad".
-				if(SystemInfo.deviceModel.ToLower().Contains("ipad")){} else {
+				if(!SystemInfo.deviceModel.ToLower().Contains("ipad")){
 					experienceIPadCloseButton.SetActive(false);
 				}
 			}
@@ -211,8 +211,6 @@ public class ClickScript : MonoBehaviour {
         else if (gameObject.name == "ExperiencePopupGroupiPad")
         {
         }
-
-		return;
 	}
 	
 	/// <summary>

@@ -41,8 +41,6 @@ public class StartScript : MonoBehaviour
                 GameObject.Find("StartText").GetComponent<TextMesh>().text = "2";
             }
         }
-
-		return;
 	}
 
 	public void onBack()
